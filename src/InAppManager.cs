@@ -64,11 +64,17 @@ public class InAppManager : MonoBehaviour, IStoreListener
             return;
         }
 
-        // Only the three coin packs are registered with the store here.
+        // The three coin packs, the non-consumable and the subscription, which has its own id in
+        // each store.
         var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
         builder.AddProduct(kProductIDConsumable_15000_Coins, ProductType.Consumable);
         builder.AddProduct(kProductIDConsumable_45000_Coins, ProductType.Consumable);
         builder.AddProduct(kProductIDConsumable_95000_Coins, ProductType.Consumable);
+        builder.AddProduct(kProductIDNonConsumable, ProductType.NonConsumable);
+        builder.AddProduct(kProductIDSubscription, ProductType.Subscription, new IDs(){
+            { kProductNameAppleSubscription, AppleAppStore.Name },
+            { kProductNameGooglePlaySubscription, GooglePlay.Name },
+        });
 
         // Initialization is asynchronous and ends in OnInitialized or OnInitializeFailed. Until
         // then IsInitialized is false and purchase or restore calls only log.
@@ -219,16 +225,22 @@ public class InAppManager : MonoBehaviour, IStoreListener
         if (string.Equals(args.purchasedProduct.definition.id, kProductIDConsumable_15000_Coins, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            GAME.instance.user.coins += 15000;
+            GAME.instance.SaveUser();
         }
         // A consumable product has been purchased by this user.
         else if (string.Equals(args.purchasedProduct.definition.id, kProductIDConsumable_45000_Coins, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            GAME.instance.user.coins += 45000;
+            GAME.instance.SaveUser();
         }
         // A consumable product has been purchased by this user.
         else if (string.Equals(args.purchasedProduct.definition.id, kProductIDConsumable_95000_Coins, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            GAME.instance.user.coins += 95000;
+            GAME.instance.SaveUser();
         }
         // Or ... a non-consumable product has been purchased by this user.
         else if (string.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumable, StringComparison.Ordinal))

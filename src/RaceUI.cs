@@ -98,8 +98,8 @@ public class RaceUI : MonoBehaviour
 
 		System.TimeSpan t = System.TimeSpan.FromSeconds (timer);
 
-		// Minutes wrap at 60, so 3725 s shows "02:05".
-		timerFormatted = string.Format ("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
+		// Total minutes, so 3725 s shows "62:05".
+		timerFormatted = string.Format ("{0:D2}:{1:D2}", (int)t.TotalMinutes, t.Seconds);
 		textTimer.text = timerFormatted.ToString ();
 
 
