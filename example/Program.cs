@@ -27,7 +27,7 @@ public static class Program
 		}
 	}
 
-	// Loads the menu, then runs the frame that starts it.
+	// Loads the menu in a first frame.
 	public static void Start ()
 	{
 		Engine.SceneBuilder = level => {
@@ -39,7 +39,6 @@ public static class Program
 			}
 		};
 		Application.LoadLevel (0);
-		Engine.Frame (0);
 		Engine.Frame (0);
 	}
 

@@ -79,7 +79,7 @@ namespace UnityEngine
 		static List<MonoBehaviour> pendingStarts = new List<MonoBehaviour> ();
 		static double time;
 
-		// Awake once, OnEnable at every activation, Start on the next frame.
+		// Awake once, OnEnable at every activation, Start once before the next frame.
 		internal static void Enable (Component component)
 		{
 			MonoBehaviour behaviour = component as MonoBehaviour;
@@ -125,15 +125,10 @@ namespace UnityEngine
 			}
 		}
 
+		// Scaled time, due coroutines, a pending load, then the Starts due before the next frame's
+		// clicks.
 		public static void Frame (float seconds)
 		{
-			pendingStarts.RemoveAll (behaviour => !behaviour);
-			foreach (MonoBehaviour behaviour in pendingStarts.Where (b => b.gameObject.activeSelf).ToArray ()) {
-				pendingStarts.Remove (behaviour);
-				behaviour.started = true;
-				Call (behaviour, "Start");
-			}
-
 			time += seconds * Time.timeScale;
 			foreach (Routine routine in coroutines.ToArray ()) {
 				if (!routine.owner || !routine.owner.gameObject.activeSelf) {
@@ -152,6 +147,13 @@ namespace UnityEngine
 					}
 				}
 				SceneBuilder (Application.loadedLevel);
+			}
+
+			pendingStarts.RemoveAll (behaviour => !behaviour);
+			foreach (MonoBehaviour behaviour in pendingStarts.Where (b => b.gameObject.activeSelf).ToArray ()) {
+				pendingStarts.Remove (behaviour);
+				behaviour.started = true;
+				Call (behaviour, "Start");
 			}
 		}
 	}
