@@ -4,8 +4,8 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
 /// <summary>
-/// Persistent singleton that sets up Unity IAP with the three coin packs and receives the store
-/// callbacks through IStoreListener.
+/// Persistent singleton that sets up Unity IAP with the three coin packs, the non-consumable and
+/// the subscription, and receives the store callbacks through IStoreListener.
 /// </summary>
 public class InAppManager : MonoBehaviour, IStoreListener
 {

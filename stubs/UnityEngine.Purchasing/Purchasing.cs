@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine.Purchasing
 {
 	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum PurchaseProcessingResult { Complete }
 	public enum PurchaseFailureReason { PaymentDeclined }
 	public enum InitializationFailureReason { PurchasingUnavailable }
 
@@ -15,7 +15,6 @@ namespace UnityEngine.Purchasing
 	{
 		public string id;
 		public string storeSpecificId;
-		public ProductType type;
 	}
 
 	public class Product
@@ -109,7 +108,7 @@ namespace UnityEngine.Purchasing
 			bool apple = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer;
 			string storeSpecificId = id;
 			storeIDs?.TryGetValue (apple ? AppleAppStore.Name : GooglePlay.Name, out storeSpecificId);
-			ProductDefinition definition = new ProductDefinition { id = id, storeSpecificId = storeSpecificId ?? id, type = type };
+			ProductDefinition definition = new ProductDefinition { id = id, storeSpecificId = storeSpecificId ?? id };
 			products.all.Add (new Product { definition = definition, availableToPurchase = true });
 			return this;
 		}
