@@ -55,10 +55,11 @@ namespace UnityEngine
 
 		public static void LoadLevel (string name)
 		{
-			if (Array.IndexOf (levels, name) < 0) {
+			int index = Array.IndexOf (levels, name);
+			if (index < 0) {
 				Console.WriteLine ("Error: scene '" + name + "' is not in the build list");
 			} else {
-				LoadLevel (Array.IndexOf (levels, name));
+				LoadLevel (index);
 			}
 		}
 	}
