@@ -52,7 +52,7 @@ public class RaceUI : MonoBehaviour
 	IEnumerator UpdateNOS ()
 	{
 		// Every 0.05 s the gauge drains 0.01 while boosting, so a full gauge lasts 5 s. It refills
-		// 0.001 otherwise, so refilling from empty to full takes 50 s.
+		// 0.001 otherwise, up to full, so refilling from empty to full takes 50 s.
 		yield return new WaitForSeconds (0.05f);
 
 		if (raceManager.currentGameState == GAMESTATE.RACE) {
@@ -63,7 +63,7 @@ public class RaceUI : MonoBehaviour
 					NOSOff ();
 				}
 			} else {
-				nosValue += 0.001f;
+				nosValue = System.Math.Min (nosValue + 0.001f, 1.0f);
 			}
 
 

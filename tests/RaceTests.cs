@@ -49,6 +49,8 @@ public class RaceTests : GameTest
 		Run ("wait 3");
 		Assert.False (ui.raceManager.isNOSOn);
 		Assert.True (ui.buttonNOS.gameObject.activeSelf);
+		Run ("wait 120", "RaceUI NOSOn", "wait 6");
+		Assert.False (ui.raceManager.isNOSOn);
 	}
 
 	[Fact]
