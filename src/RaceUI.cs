@@ -255,7 +255,7 @@ public class RaceUI : MonoBehaviour
 		wonPanel.SetActive (true);
 		lostPanel.SetActive (false);
 
-		FindObjectOfType<AdmobReq>().GetComponent<AdmobReq>().ShowInterstitial();
+		FindObjectOfType<AdmobReq>().ShowInterstitial();
 	}
 
 	public void ShowLostPanel ()
@@ -264,7 +264,7 @@ public class RaceUI : MonoBehaviour
 		wonPanel.SetActive (false);
 		lostPanel.SetActive (true);
 
-		FindObjectOfType<AdmobReq>().GetComponent<AdmobReq>().ShowInterstitial();
+		FindObjectOfType<AdmobReq>().ShowInterstitial();
 
 		
 	}

@@ -36,7 +36,7 @@ public class UI_CarSelection : MonoBehaviour
 		GIGarage.cameraStill3D.gameObject.SetActive(true);
 
 
-		FindObjectOfType<AdmobReq>().GetComponent<AdmobReq>().ShowInterstitial();
+		FindObjectOfType<AdmobReq>().ShowInterstitial();
 	}
 
 
