@@ -39,7 +39,7 @@ public class UI_TopBar : MonoBehaviour
 	{
 		if(!AdsManager.instance.IsUnityVideoAvailable())
 		{
-			buttonVideo.gameObject.SetActive(false);
+			buttonVideo.SetActive(false);
 		}
 	}
 }

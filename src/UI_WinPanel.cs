@@ -40,11 +40,11 @@ public class UI_WinPanel : MonoBehaviour
 		// levels, levelID 9 hides it.
 		if(GameData.instance.levels.Count-1 <= currentLevel)
 		{
-			buttonNextLevel.gameObject.SetActive(false);
+			buttonNextLevel.SetActive(false);
 		}
 		else
 		{
-			buttonNextLevel.gameObject.SetActive(true);
+			buttonNextLevel.SetActive(true);
 		}
 
 		// save game
