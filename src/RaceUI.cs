@@ -32,7 +32,7 @@ public class RaceUI : MonoBehaviour
 
     public GameObject startLights;
 	public GameObject[] lights;
-	private int i;
+	private int lightIndex;
 	private float nosValue;
 
 	// Use this for initialization
@@ -100,7 +100,7 @@ public class RaceUI : MonoBehaviour
 
 		// Total minutes, so 3725 s shows "62:05".
 		timerFormatted = string.Format ("{0:D2}:{1:D2}", (int)t.TotalMinutes, t.Seconds);
-		textTimer.text = timerFormatted.ToString ();
+		textTimer.text = timerFormatted;
 
 
 		StartCoroutine ("UpdateRace");
@@ -114,13 +114,13 @@ public class RaceUI : MonoBehaviour
 
 		// One lamp lights per second for indices 0..2. The fourth tick hides the lights and
 		// releases the cars, about 4 s after Start.
-		if (i > 2) {
+		if (lightIndex > 2) {
 			startLights.SetActive (false);
 			raceManager.EnableAllCars();
 
 		} else {
-			lights [i].SetActive (true);
-			i++;
+			lights [lightIndex].SetActive (true);
+			lightIndex++;
 
 			StartCoroutine ("SwitchLights");
 		}
@@ -195,8 +195,7 @@ public class RaceUI : MonoBehaviour
 	{
 		System.TimeSpan timeSpan = new System.TimeSpan (0, 0, t);
 		// Uses total minutes, so 3725 s gives "62:05".
-		string outputString = string.Format ("{0}:{1:00}", (int)timeSpan.TotalMinutes, timeSpan.Seconds);
-		return outputString;
+		return string.Format ("{0}:{1:00}", (int)timeSpan.TotalMinutes, timeSpan.Seconds);
 	}
 
 	public void ChangeCamera ()
